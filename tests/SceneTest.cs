@@ -32,4 +32,28 @@ public abstract class SceneTest
     {
         host.Run("click Canvas/" + uiPath);
     }
+
+    protected void Play(int level)
+    {
+        Click("LoginUI/bg/startBtn");
+        Click("LoginUI/bg/content/selectBtn");
+        Click("LevelUI/bg/scroll/bg/grid/" + level);
+    }
+
+    protected void Move(params string[] directions)
+    {
+        foreach (string direction in directions)
+        {
+            Click("MainUI/content/" + direction + "Btn");
+        }
+    }
+
+    /// <summary>
+    /// The (row, column) of the first piece of that name on the map.
+    /// </summary>
+    protected (int, int) Cell(string piece)
+    {
+        Vector3 p = GameObject.Find("Map").transform.Find(piece).position;
+        return ((int)Math.Round(-p.y / 0.64f), (int)Math.Round(p.x / 0.64f));
+    }
 }
