@@ -124,6 +124,7 @@ public class BuildManager : MonoBehaviour
                     if (delTf != null)
                     {
                         Destroy(delTf.gameObject);
+                        CommandManager.Instance.AddCommand(new CommandDeleteModel(delTf.name, hit.transform));
                         SimpleFactory.CreateEffect("deleteEffect", hit.point,0.333f);
                     }
                 }
@@ -161,6 +162,7 @@ public class BuildManager : MonoBehaviour
                         // The object's name is set to the config Id because Save and the undo
                         // commands look pieces up by name.
                         objModel.name = selectData["Id"];
+                        CommandManager.Instance.AddCommand(new CommandReplace(hit.transform, hit.transform.GetChild(i).name, objModel));
                         break;
                     }
                 }
@@ -171,6 +173,7 @@ public class BuildManager : MonoBehaviour
                     //更新Order
                     objModel.GetComponent<SpriteRenderer>().sortingOrder = int.Parse(selectData["Order"]);
                     objModel.name = selectData["Id"];
+                    CommandManager.Instance.AddCommand(new CommandCreateModel(objModel, hit.transform));
                 }
             }
         }
@@ -258,6 +261,8 @@ public class BuildManager : MonoBehaviour
                         transform.localPosition = Vector3.zero;
                         thisTf.transform.localPosition = Vector3.zero;
                         isExchang = true;
+                        // A piece dropped back onto its own cell swaps with itself, which is no edit.
+                        if (thisTf != transform) CommandManager.Instance.AddCommand(new CommandExChange(transform.name, thisTf.name, transform.parent, thisTf.parent));
                         break;
                     }
                 }
@@ -265,6 +270,7 @@ public class BuildManager : MonoBehaviour
                 {
                     // Dropping onto its own cell re-parents to the same cell and simply re-centres
                     // the piece.
+                    CommandManager.Instance.AddCommand(new CommandMove(endHit.transform, transform.parent, transform.name));
                     transform.SetParent(endHit.transform);
                     transform.localPosition = Vector2.zero;
                 }
