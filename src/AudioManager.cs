@@ -137,8 +137,8 @@ public class AudioManager
         go.transform.position = Vector3.zero;
         AudioSource source = go.AddComponent<AudioSource>();
         AudioClip clip = PlayEffect(source, audioName);
-        // clip is null if IsStop changes between the two checks or the resource is missing;
-        // reading clip.length then throws.
-        GameObject.Destroy(go, clip.length);
+        // clip is null if IsStop changes between the two checks or the resource is missing; the
+        // carrier then goes at once.
+        GameObject.Destroy(go, clip != null ? clip.length : 0);
     }
 }

@@ -28,7 +28,7 @@ public class GameConfigData
         int maxKey = keys.Length;
         for (int i = 2; i < maxLine; i++)
         {
-            string line = lines[i];
+            string line = lines[i].TrimEnd(trimChar);
             // A blank line is allowed only as the very last line, which a trailing newline
             // produces. A blank line anywhere else is logged and skipped.
             if (line.Length == 0)

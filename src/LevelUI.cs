@@ -76,13 +76,14 @@ public class LevelUI : MonoBehaviour
     public void onClearBtn()
     {
 
-        // This erases every PlayerPrefs key, not only saved maps, and removes every button, the
-        // built-in ones too.
+        // This erases every PlayerPrefs key, not only saved maps, and removes every button; the
+        // built-in ones are then listed again.
         PlayerPrefs.DeleteAll();
         while (gridTf.childCount>0)
         {
             GameObject.DestroyImmediate(gridTf.GetChild(0).gameObject);
         }
+        InitLevelData();
     }
 
     public void onCloseBtn()

@@ -78,9 +78,8 @@ public class UIEventListener : MonoBehaviour, IPointerEnterHandler, IPointerExit
     }
     public void OnEndDrag(PointerEventData eventData)
     {
-        // End-drag passes null, not eventData, to its handler.
         if (onEndDrag != null)
-            onEndDrag(this.gameObject, null);
+            onEndDrag(this.gameObject, eventData);
     }
 
 

@@ -1,5 +1,6 @@
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -103,15 +104,28 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void ClearErasesSavedLevelsAndTheButtons()
+    public void ClearErasesSavedLevelsAndKeepsTheBuiltInOnes()
     {
         RoleManager.Instance.SaveData(new StringBuilder("3-2"));
         Click("LoginUI/bg/startBtn");
         Click("LoginUI/bg/content/selectBtn");
         Click("LevelUI/bg/clearBtn");
-        Assert.Equal(0, Ui("LevelUI/bg/scroll/bg/grid").childCount);
+        Transform grid = Ui("LevelUI/bg/scroll/bg/grid");
+        Assert.Equal(2, grid.childCount);
+        Assert.False(grid.GetChild(1).Find("iconTxt").gameObject.activeSelf);
         Assert.False(PlayerPrefs.HasKey("LevelData"));
         Click("LevelUI/bg/closeBtn");
         Assert.NotNull(Ui("LoginUI"));
+    }
+
+    [Fact]
+    public void EndDragHandsOnItsPointerData()
+    {
+        PointerEventData data = new PointerEventData();
+        PointerEventData got = null;
+        UIEventListener listener = UIEventListener.Get(new GameObject("piece"));
+        listener.onEndDrag = (go, eventData) => got = eventData;
+        listener.OnEndDrag(data);
+        Assert.Same(data, got);
     }
 }

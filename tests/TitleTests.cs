@@ -24,6 +24,14 @@ public class TitleTests : SceneTest
     }
 
     [Fact]
+    public void AMissingEffectLeavesNoCarrier()
+    {
+        AudioManager.Instance.PlayEffect("missing");
+        host.Wait(0.1);
+        Assert.Null(GameObject.Find("New Game Object"));
+    }
+
+    [Fact]
     public void QuitEndsTheGame()
     {
         Click("LoginUI/bg/quitBtn");
