@@ -39,7 +39,6 @@ public class GameConfigData
                 }
                 continue;
             }
-            line = line.TrimEnd(trimChar);
             string[] values = line.Split(splitChar);
             // A row with the wrong column count aborts parsing. Rows before it are kept and all
             // later rows are dropped.
