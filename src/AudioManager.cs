@@ -67,16 +67,16 @@ public class AudioManager
             bgmSource = go.GetComponent<AudioSource>();
         }
     }
-    private static AudioManager _instace;
+    private static AudioManager _instance;
     public static AudioManager Instance
     {
         get
         {
-            if (_instace == null)
+            if (_instance == null)
             {
-                _instace = new AudioManager();
+                _instance = new AudioManager();
             }
-            return _instace;
+            return _instance;
         }
     }
     /// <summary>

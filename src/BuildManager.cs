@@ -212,7 +212,7 @@ public class BuildManager : MonoBehaviour
     {
         // This local hides Component.transform for the whole coroutine.
         Transform transform = null;
-        if (MosueToRay(Input.mousePosition,out var hit))
+        if (MouseToRay(Input.mousePosition,out var hit))
         {
             //找出物品最高级的那个
             int order = -999;
@@ -240,11 +240,11 @@ public class BuildManager : MonoBehaviour
         }
         if (transform != null)
         {
-            if(MosueToRay(Input.mousePosition, out var endHit))
+            if(MouseToRay(Input.mousePosition, out var endHit))
             {
                 //是否需要交换
                 int currentOrder = transform.GetComponent<SpriteRenderer>().sortingOrder;
-                bool isExchang = false;
+                bool isExchange = false;
                 for (int i = endHit.transform.childCount - 1; i >= 0; i--)
                 {
                     int thisOrder = endHit.transform.GetChild(i).GetComponent<SpriteRenderer>().sortingOrder;
@@ -260,13 +260,13 @@ public class BuildManager : MonoBehaviour
                         //交换局部坐标
                         transform.localPosition = Vector3.zero;
                         thisTf.transform.localPosition = Vector3.zero;
-                        isExchang = true;
+                        isExchange = true;
                         // A piece dropped back onto its own cell swaps with itself, which is no edit.
                         if (thisTf != transform) CommandManager.Instance.AddCommand(new CommandExChange(transform.name, thisTf.name, transform.parent, thisTf.parent));
                         break;
                     }
                 }
-                if (!isExchang)
+                if (!isExchange)
                 {
                     // Dropping onto its own cell re-parents to the same cell and simply re-centres
                     // the piece.
@@ -288,7 +288,7 @@ public class BuildManager : MonoBehaviour
     /// <param name="mousePos"></param>
     /// <param name="hit"></param>
     /// <returns></returns>
-    public bool MosueToRay(Vector2 mousePos,out RaycastHit hit)
+    public bool MouseToRay(Vector2 mousePos,out RaycastHit hit)
     {
         // Takes a Vector2, so the z of Input.mousePosition is dropped. ScreenPointToRay ignores z
         // anyway.

@@ -11,13 +11,13 @@ public class UIManager : MonoBehaviour
 {
     private Dictionary<string, GameObject> uiDic;
 
-    private Transform canavasTf;
+    private Transform canvasTf;
     public static UIManager Instance;
     void Awake()
     {
         Instance = this;
         uiDic = new Dictionary<string, GameObject>();
-        canavasTf = this.transform;
+        canvasTf = this.transform;
     }
 
     /// <summary>
@@ -33,7 +33,7 @@ public class UIManager : MonoBehaviour
         }
 
 
-        GameObject gameObject = Instantiate(Resources.Load("UI/" + uiName), canavasTf) as GameObject;
+        GameObject gameObject = Instantiate(Resources.Load("UI/" + uiName), canvasTf) as GameObject;
 
         gameObject.name = uiName;
         uiDic.Add(uiName, gameObject);
