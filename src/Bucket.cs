@@ -40,13 +40,13 @@ public class Bucket : BlockBase
         {
             if (MapManager.Instance.mapArr[newRow, newCol].Type == BlockType.Floor)
             {
-                Collider2D upCol = CheckAround(dir, 256);
-                if (upCol)
+                Collider2D layer8Col = CheckAround(dir, 256);
+                if (layer8Col)
                 {
                     return false;
                 }
-                Collider2D upCol1 = CheckAround(dir, 512);
-                if (upCol1)
+                Collider2D layer9Col = CheckAround(dir, 512);
+                if (layer9Col)
                 {
                     return false;
                 }

@@ -31,10 +31,10 @@ public class BuildManager : MonoBehaviour
         int maxCol = MapManager.Instance.ColCount;
         Transform mapTf = MapManager.Instance.transform;
         StringBuilder sb = new StringBuilder();
-        StringBuilder bs = new StringBuilder();
+        StringBuilder rowSb = new StringBuilder();
         for (int i = 0; i < maxRow; i++)
         {
-            bs.Clear();
+            rowSb.Clear();
             for (int j = 0; j < maxCol; j++)
             {
                 // Relies on the map's children being the RowCount*ColCount cells, created in
@@ -43,24 +43,24 @@ public class BuildManager : MonoBehaviour
                 Transform tf = mapTf.GetChild(index);
                 if (tf.childCount == 0)
                 {
-                    bs.Append("Null");
+                    rowSb.Append("Null");
                 }
                 else
                 {
                     for (int k = 0; k < tf.childCount; k++)
                     {
-                        bs.Append(tf.GetChild(k).name);
+                        rowSb.Append(tf.GetChild(k).name);
                         if (k != tf.childCount - 1)
                         {
-                            bs.Append("-");
+                            rowSb.Append("-");
                         }
                     }
                 }
                 // Every cell, including the last one, gets a trailing space. CreateMap trims each
                 // row before splitting, so the trailing space adds no empty cell.
-                bs.Append(" ");
+                rowSb.Append(" ");
             }
-            sb.Append(bs);
+            sb.Append(rowSb);
             if (i != maxRow - 1)
             {
                 sb.Append('\n');
@@ -143,14 +143,14 @@ public class BuildManager : MonoBehaviour
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             if (Physics.Raycast(ray,out var hit))
             {
-                int selectIndex = int.Parse(selectData["Order"]);
+                int selectOrder = int.Parse(selectData["Order"]);
                 //遍历当前格子有没有重复的 order 
                 bool isCommon = false;
                 // Only one item per sorting order is kept in a cell: a matching child is replaced
                 // instead of stacking a second one.
                 for (int i = hit.transform.childCount-1; i >=0; i--)
                 {
-                    if (hit.transform.GetChild(i).GetComponent<SpriteRenderer>().sortingOrder == selectIndex)
+                    if (hit.transform.GetChild(i).GetComponent<SpriteRenderer>().sortingOrder == selectOrder)
                     {
                         Destroy(hit.transform.GetChild(i).gameObject);
                         //把当前的model替换掉
@@ -210,8 +210,7 @@ public class BuildManager : MonoBehaviour
     /// </summary>
     IEnumerator MouseCo()
     {
-        // This local hides Component.transform for the whole coroutine.
-        Transform transform = null;
+        Transform moveTf = null;
         if (MouseToRay(Input.mousePosition,out var hit))
         {
             //找出物品最高级的那个
@@ -223,27 +222,27 @@ public class BuildManager : MonoBehaviour
                 if (selfOrder >= order)
                 {
                     order = selfOrder;
-                    transform = childTf;
+                    moveTf = childTf;
                 }
             }
         }
         while (Input.GetMouseButton(0))
         {
-            if (transform == null)
+            if (moveTf == null)
             {
                 break;
             }
             Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            transform.position = mousePos;
+            moveTf.position = mousePos;
             //需要在这一帧的最后玩家操作后调用，下一帧开始执行
             yield return null;
         }
-        if (transform != null)
+        if (moveTf != null)
         {
             if(MouseToRay(Input.mousePosition, out var endHit))
             {
                 //是否需要交换
-                int currentOrder = transform.GetComponent<SpriteRenderer>().sortingOrder;
+                int currentOrder = moveTf.GetComponent<SpriteRenderer>().sortingOrder;
                 bool isExchange = false;
                 for (int i = endHit.transform.childCount - 1; i >= 0; i--)
                 {
@@ -252,17 +251,17 @@ public class BuildManager : MonoBehaviour
                     if (thisOrder == currentOrder)
                     {
                         //交换父节点
-                        Transform laterTf = transform.parent;
+                        Transform preTf = moveTf.parent;
                         // Both parents are swapped before positions reset. Resetting first would
                         // place each piece at its old cell.
-                        transform.SetParent(thisTf.parent);
-                        thisTf.SetParent(laterTf);
+                        moveTf.SetParent(thisTf.parent);
+                        thisTf.SetParent(preTf);
                         //交换局部坐标
-                        transform.localPosition = Vector3.zero;
+                        moveTf.localPosition = Vector3.zero;
                         thisTf.transform.localPosition = Vector3.zero;
                         isExchange = true;
                         // A piece dropped back onto its own cell swaps with itself, which is no edit.
-                        if (thisTf != transform) CommandManager.Instance.AddCommand(new CommandExChange(transform.name, thisTf.name, transform.parent, thisTf.parent));
+                        if (thisTf != moveTf) CommandManager.Instance.AddCommand(new CommandExChange(moveTf.name, thisTf.name, moveTf.parent, thisTf.parent));
                         break;
                     }
                 }
@@ -270,14 +269,14 @@ public class BuildManager : MonoBehaviour
                 {
                     // Dropping onto its own cell re-parents to the same cell and simply re-centres
                     // the piece.
-                    CommandManager.Instance.AddCommand(new CommandMove(endHit.transform, transform.parent, transform.name));
-                    transform.SetParent(endHit.transform);
-                    transform.localPosition = Vector2.zero;
+                    CommandManager.Instance.AddCommand(new CommandMove(endHit.transform, moveTf.parent, moveTf.name));
+                    moveTf.SetParent(endHit.transform);
+                    moveTf.localPosition = Vector2.zero;
                 }
             }
             else
             {
-                transform.localPosition = Vector2.zero;
+                moveTf.localPosition = Vector2.zero;
             }
         }
     }

@@ -55,18 +55,18 @@ public class MapManager : MonoBehaviour
             string[] cols = rows[i].Trim().Split(' ');
             for (int j = 0; j < cols.Length; j++)
             {
-                string str1 = cols[j];
-                if (str1 == "Null")
+                string cell = cols[j];
+                if (cell == "Null")
                 {
                     continue;
                 }
                 else
                 {
-                    string[] modelId = str1.Split('-');
-                    for (int k = 0; k < modelId.Length; k++)
+                    string[] modelIds = cell.Split('-');
+                    for (int k = 0; k < modelIds.Length; k++)
                     {
                         // Each '-' separated Id becomes its own object in the same cell.
-                        Dictionary<string, string> dict = GameConfig.Instance.getbuildItemById(modelId[k]);
+                        Dictionary<string, string> dict = GameConfig.Instance.getbuildItemById(modelIds[k]);
                         GameObject model = Instantiate(Resources.Load(dict["Model"]), transform) as GameObject;
                         model.transform.position = new Vector3(j * (0.64f), -i * (0.64f), 0);
                         model.AddComponent<BoxCollider2D>();

@@ -27,12 +27,12 @@ public class RoleManager
 			PlayerPrefs.SetString("LevelData", sb.ToString());
 		else
 		{
-			StringBuilder levelDataJson = new StringBuilder(PlayerPrefs.GetString("LevelData"));
+			StringBuilder levelData = new StringBuilder(PlayerPrefs.GetString("LevelData"));
 			// Layouts are joined with '=', so a layout that itself contains '=' would be split
 			// into extra entries when loaded.
-			levelDataJson.Append("=");
-			levelDataJson.Append(sb.ToString());
-			PlayerPrefs.SetString("LevelData", levelDataJson.ToString());
+			levelData.Append("=");
+			levelData.Append(sb.ToString());
+			PlayerPrefs.SetString("LevelData", levelData.ToString());
 		}
 	}
 
