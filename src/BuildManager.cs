@@ -258,7 +258,7 @@ public class BuildManager : MonoBehaviour
                         thisTf.SetParent(preTf);
                         //交换局部坐标
                         moveTf.localPosition = Vector3.zero;
-                        thisTf.transform.localPosition = Vector3.zero;
+                        thisTf.localPosition = Vector3.zero;
                         isExchange = true;
                         // A piece dropped back onto its own cell swaps with itself, which is no edit.
                         if (thisTf != moveTf) CommandManager.Instance.AddCommand(new CommandExChange(moveTf.name, thisTf.name, moveTf.parent, thisTf.parent));

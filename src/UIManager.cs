@@ -28,8 +28,8 @@ public class UIManager : MonoBehaviour
     {
         if (uiDic.ContainsKey(uiName))
         {
-            uiDic[uiName].gameObject.SetActive(true);
-            return (T)uiDic[uiName].GetComponent<T>();
+            uiDic[uiName].SetActive(true);
+            return uiDic[uiName].GetComponent<T>();
         }
 
 
@@ -37,7 +37,7 @@ public class UIManager : MonoBehaviour
 
         gameObject.name = uiName;
         uiDic.Add(uiName, gameObject);
-        return (T)gameObject.AddComponent<T>();
+        return gameObject.AddComponent<T>();
     }
 
 
@@ -45,7 +45,7 @@ public class UIManager : MonoBehaviour
     {
         if (uiDic.ContainsKey(uiName))
         {
-            return (T)uiDic[uiName].GetComponent<T>();
+            return uiDic[uiName].GetComponent<T>();
         }
         // Returns null if the UI is not open; callers that skip the null check throw.
         return default;
