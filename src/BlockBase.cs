@@ -43,8 +43,7 @@ public class BlockBase : MonoBehaviour
         }
         // 0.64 is one cell's world size, so this probes the centre of the neighbouring cell in the
         // given direction. An unmatched direction probes the piece's own position.
-        Collider2D col = Physics2D.OverlapPoint((Vector2)transform.position + (checkPos * (0.64f)),layerMask);
-        return col;
+        return Physics2D.OverlapPoint((Vector2)transform.position + (checkPos * (0.64f)),layerMask);
     }
     /// <summary>
     /// 周围的物体是否可以移动

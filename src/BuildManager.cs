@@ -96,8 +96,6 @@ public class BuildManager : MonoBehaviour
     {
         if (!EventSystem.current.IsPointerOverGameObject())
         {
-            Vector3 mousePos = Camera.main.ScreenToWorldPoint( Input.mousePosition);
-            mousePos.z = 0;
             if (Input.GetMouseButtonDown(0))
             {
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);

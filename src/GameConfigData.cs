@@ -25,7 +25,6 @@ public class GameConfigData
         string[] lines = text.Split('\n');
         int maxLine = lines.Length;
         string[] keys = lines[0].TrimEnd(trimChar).Split(splitChar);
-        int maxKey = keys.Length;
         for (int i = 2; i < maxLine; i++)
         {
             string line = lines[i].TrimEnd(trimChar);

@@ -149,8 +149,7 @@ public class MapManager : MonoBehaviour
         // would write both blocks into the wrong cells.
         mapArr[b1.RowIndex, b1.ColIndex] = b2;
         mapArr[b2.RowIndex, b2.ColIndex] = b1;
-        int temp;
-        temp = b1.RowIndex;
+        int temp = b1.RowIndex;
         b1.RowIndex = b2.RowIndex;
         b2.RowIndex = temp;
         temp = b1.ColIndex; 

@@ -89,9 +89,6 @@ public class PlayerController : BlockBase
         // sprite.
         if (IsMove) return false;
         IsMove = true;
-        // Cells are 0.64 units apart and rows grow downward, so row 2, column 3 sits at (1.92,
-        // -1.28).
-        Vector3 pos = new Vector3(ColIndex * 0.64f, -RowIndex * 0.64f, 0);
         // Bounds are checked before mapArr is read so the index cannot leave the array; only Floor
         // cells can be entered.
         if (!MapManager.Instance.IsOverMap(tempRowIndex, tempColIndex) && MapManager.Instance.mapArr[tempRowIndex, tempColIndex].Type == BlockType.Floor)
@@ -145,8 +142,9 @@ public class PlayerController : BlockBase
             }
         }
 
-        // Recomputed so a refused move tweens back to the current cell.
-        pos = new Vector3(ColIndex * 0.64f, -RowIndex * 0.64f, 0);
+        // Cells are 0.64 units apart and rows grow downward, so row 2, column 3 sits at (1.92,
+        // -1.28). Taken after the step, so a refused move tweens back to the current cell.
+        Vector3 pos = new Vector3(ColIndex * 0.64f, -RowIndex * 0.64f, 0);
 
         transform.DOMove(pos, 0.25f).onComplete = () =>
         {

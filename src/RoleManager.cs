@@ -43,8 +43,7 @@ public class RoleManager
         if (PlayerPrefs.HasKey("LevelData") == true)
         {
 			//配置解析
-			string[] temtArr = PlayerPrefs.GetString("LevelData").Split('=');
-			mapArr.AddRange(temtArr);
+			mapArr.AddRange(PlayerPrefs.GetString("LevelData").Split('='));
 		}
 	}
 }
