@@ -17,10 +17,10 @@ public class BuildUI : MonoBehaviour
             var dic = selectItemByLines[i];
             // The hidden template item is cloned into the grid and activated, the template itself
             // stays inactive.
-            GameObject gameObject = GameObject.Instantiate(transform.Find("content/bg/grid/item").gameObject, transform.Find("content/bg/grid"));
-            gameObject.transform.Find("Text").GetComponent<Text>().text = dic["Name"];
-            gameObject.SetActive(true);
-            gameObject.GetComponent<Button>().onClick.AddListener(()=> 
+            GameObject go = GameObject.Instantiate(transform.Find("content/bg/grid/item").gameObject, transform.Find("content/bg/grid"));
+            go.transform.Find("Text").GetComponent<Text>().text = dic["Name"];
+            go.SetActive(true);
+            go.GetComponent<Button>().onClick.AddListener(()=> 
             {
                 CreateSubItem(dic["ModelIds"]);
             });
@@ -87,13 +87,13 @@ public class BuildUI : MonoBehaviour
             string str = strArray[i];
 
             Dictionary<string, string> dic = GameConfig.Instance.getbuildItemById(str);
-            GameObject gameObject = GameObject.Instantiate(transform.Find("left/bg/item").gameObject, transform.Find("left/bg/grid"));
-            gameObject.SetActive(true);
+            GameObject go = GameObject.Instantiate(transform.Find("left/bg/item").gameObject, transform.Find("left/bg/grid"));
+            go.SetActive(true);
             
-            gameObject.transform.Find("Text").GetComponent<Text>().text = dic["Name"];
-            gameObject.transform.Find("icon").GetComponent<Image>().sprite = Resources.Load<Sprite>(dic["Icon"]);
+            go.transform.Find("Text").GetComponent<Text>().text = dic["Name"];
+            go.transform.Find("icon").GetComponent<Image>().sprite = Resources.Load<Sprite>(dic["Icon"]);
             //对每个前按钮进行监听修改icon
-            gameObject.GetComponent<Button>().onClick.AddListener(() =>
+            go.GetComponent<Button>().onClick.AddListener(() =>
             {
                 string path = dic["Icon"];
                 this.transform.Find("buildContent/icon").GetComponent<Image>().sprite = Resources.Load<Sprite>(path);

@@ -35,14 +35,14 @@ public class LevelUI : MonoBehaviour
 
         for (int i = 0; i < maps.Length; i++)
         {
-            GameObject gameObject = GameObject.Instantiate(itemTf.gameObject, gridTf);
-            gameObject.SetActive(true);
-            gameObject.transform.Find("Text").GetComponent<Text>().text = (i + 1).ToString();
+            GameObject go = GameObject.Instantiate(itemTf.gameObject, gridTf);
+            go.SetActive(true);
+            go.transform.Find("Text").GetComponent<Text>().text = (i + 1).ToString();
             var map = maps[i].text;
 
             // map is copied per pass so each button starts its own level; levelMap keeps it for
             // reset and replay.
-            gameObject.GetComponent<Button>().onClick.AddListener(() =>
+            go.GetComponent<Button>().onClick.AddListener(() =>
             {
                 RoleManager.Instance.levelMap = map;
                 UIManager.Instance.CloseAllUI();
@@ -56,13 +56,13 @@ public class LevelUI : MonoBehaviour
         string[] maparr = RoleManager.Instance.mapArr.ToArray();
         for (int i = 0; i < maparr.Length; i++)
         {
-            GameObject gameObject = GameObject.Instantiate(itemTf.gameObject, gridTf);
-            gameObject.SetActive(true);
-            gameObject.transform.Find("Text").GetComponent<Text>().text = (i + 1).ToString();
-            gameObject.transform.Find("iconTxt").gameObject.SetActive(true);
+            GameObject go = GameObject.Instantiate(itemTf.gameObject, gridTf);
+            go.SetActive(true);
+            go.transform.Find("Text").GetComponent<Text>().text = (i + 1).ToString();
+            go.transform.Find("iconTxt").gameObject.SetActive(true);
             var map = maparr[i];
 
-            gameObject.GetComponent<Button>().onClick.AddListener(() =>
+            go.GetComponent<Button>().onClick.AddListener(() =>
             {
 
                 RoleManager.Instance.levelMap = map;

@@ -33,11 +33,11 @@ public class UIManager : MonoBehaviour
         }
 
 
-        GameObject gameObject = Instantiate(Resources.Load("UI/" + uiName), canvasTf) as GameObject;
+        GameObject go = Instantiate(Resources.Load("UI/" + uiName), canvasTf) as GameObject;
 
-        gameObject.name = uiName;
-        uiDic.Add(uiName, gameObject);
-        return gameObject.AddComponent<T>();
+        go.name = uiName;
+        uiDic.Add(uiName, go);
+        return go.AddComponent<T>();
     }
 
 
@@ -77,10 +77,10 @@ public class UIManager : MonoBehaviour
     public void ShowMsg(string msg)
     {
         // The message floats 500 up and is destroyed when the 1.25 s rise ends.
-        GameObject gameObject = Instantiate(Resources.Load("UI/Text"), this.transform) as GameObject;
-        gameObject.transform.DOLocalMoveY(500, 1.25f);
-        gameObject.GetComponent<Text>().text = msg;
-        Destroy(gameObject,1.25f);
+        GameObject go = Instantiate(Resources.Load("UI/Text"), this.transform) as GameObject;
+        go.transform.DOLocalMoveY(500, 1.25f);
+        go.GetComponent<Text>().text = msg;
+        Destroy(go,1.25f);
     }
 
 }
