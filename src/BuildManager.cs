@@ -155,7 +155,7 @@ public class BuildManager : MonoBehaviour
                         GameObject objModel = Instantiate(Resources.Load(selectData["Model"]), hit.transform) as GameObject;
                         objModel.transform.localPosition = Vector3.zero;
                         //更新Order
-                        objModel.GetComponent<SpriteRenderer>().sortingOrder = int.Parse(selectData["Order"]);
+                        objModel.GetComponent<SpriteRenderer>().sortingOrder = selectOrder;
                         isCommon = true;
                         // The object's name is set to the config Id because Save and the undo
                         // commands look pieces up by name.
@@ -169,7 +169,7 @@ public class BuildManager : MonoBehaviour
                     GameObject objModel = Instantiate(Resources.Load(selectData["Model"]), hit.transform) as GameObject;
                     objModel.transform.localPosition = Vector3.zero;
                     //更新Order
-                    objModel.GetComponent<SpriteRenderer>().sortingOrder = int.Parse(selectData["Order"]);
+                    objModel.GetComponent<SpriteRenderer>().sortingOrder = selectOrder;
                     objModel.name = selectData["Id"];
                     CommandManager.Instance.AddCommand(new CommandCreateModel(objModel, hit.transform));
                 }
